@@ -19,6 +19,9 @@ public class BannerScript : MonoBehaviour {
 	}
 
 	void OnEnable(){
+		if(sprtrdr==null){
+		sprtrdr=GetComponent<SpriteRenderer>();
+		}
 		// Range(0,10) yields 0 to 9; values 0, 7, 8 and 9 clear the sprite, so the banner is blank
 		// 4 times in 10.
 		number=Random.Range(0,10);

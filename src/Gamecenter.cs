@@ -9,7 +9,8 @@ public class Gamecenter : MonoBehaviour {
     static System.Action<bool> jw;
 
     void Start() { 
-    
+        Social.localUser.Authenticate(ProcessAuthentication);
+        highscore = PlayerPrefs.GetInt("HighScore");
     }
 
     void ProcessAuthentication(bool success)

@@ -30,10 +30,11 @@ public class Skateboard : MonoBehaviour
         // -1 gives -501, which means random.
         prefabIndex = PlayerPrefs.GetInt("skatenumber") - 500;
 
-        // The default board is saved, but the index stays -500 for the Instantiate below.
+        // The default board is saved, and its index is 0.
         if (prefabIndex == -500)
         {
             PlayerPrefs.SetInt("skatenumber", 500);
+            prefabIndex = 0;
         }
 
         // Random mode reuses the last random pick saved by the menu preview.
