@@ -400,7 +400,7 @@ public static class Scenes
         kaktus.AddComponent<Rigidbody2D>().isKinematic = true;
         kaktus.AddComponent<Animator>();
         kaktus.AddComponent<KaktusAnim>();
-        Box(kaktus, 0.6f, 1.2f, 0, 0.6f, true);
+        Box(kaktus, 0.6f, 1.2f, 0, 0.6f);
         return kaktus;
     }
 }
