@@ -9,8 +9,8 @@ public class Gacha_Blink : MonoBehaviour {
 
 	void Start ()
 	{
-        StartCoroutine("CoinCheck");
         sprt = GetComponent<Image>();
+        StartCoroutine("CoinCheck");
         if (score.coins >= 500)
         {
             StartCoroutine("Blink");

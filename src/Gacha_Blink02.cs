@@ -10,8 +10,8 @@ public class Gacha_Blink02 : MonoBehaviour {
 
     void Start()
     {
-        StartCoroutine("CoinCheck");
         sprt = GetComponent<Image>();
+        StartCoroutine("CoinCheck");
         if (score.coins >= 500)
         {
             if(btn.localScale.x > 0.95f)
