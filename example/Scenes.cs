@@ -385,7 +385,7 @@ public static class Scenes
         }
         if (kind == 2)
         {
-            Box(Obj("Platform", piece.transform, 0, 0, 0, Platform), 8, 0.3f, 5, 2.35f);
+            Box(Obj("Platform", piece.transform, 0, 0, 0, Platform), 8, 0.3f, 5, 1.85f);
         }
         if (kind == 3)
         {
