@@ -73,6 +73,8 @@ public class GiftMove : MonoBehaviour {
         reward.SetActive(false);
         Event.SetActive(false);
         pack.transform.position = posi.position;
+        // The last reveal faded the reward out; it starts opaque again.
+        sprtrdr.color = new Color(1, 1, 1, 1);
     }
 
     void OnMouseDown()
