@@ -27,8 +27,9 @@ public class SwipeScreen : MonoBehaviour
             {
                 float touchYdelta = touched.position.y - touchOrigin.y;
                 touchOrigin.x = -1;
-                // Swipes of 40 pixels or less are taps, as in Controller.
-                if (Mathf.Abs(touchYdelta) > 40)
+                // Swipes of 40 pixels or less are taps, as in Controller; a swipe during a move is
+                // ignored.
+                if (Mathf.Abs(touchYdelta) > 40 && !swipeup)
                 {
                     target = cam.transform.position + Vector3.up * (touchYdelta > 0 ? -distance : distance);
                     swipeup = true;
