@@ -138,9 +138,9 @@ public class MenuTests
     {
         Game.Load("Menu");
         var cam = Game.Obj("Camera").transform;
-        Game.Run("wait 0.02", "swipe 100", "wait 0.5");
+        Game.Run("wait 0.02", "swipe 100", "swipe 100", "wait 0.5");
         Assert.Equal(-10, cam.position.y);
-        Game.Run("swipe -100", "swipe -100", "wait 0.5");
+        Game.Run("swipe -100", "wait 0.5");
         Assert.Equal(0, cam.position.y);
         Game.Run("swipe -100", "wait 0.2");
         Assert.True(cam.position.y > 0);
