@@ -47,13 +47,12 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public bool isKinematic;
-        public float mass = 1;
         public float gravityScale = 1;
         internal Vector2 force;
 
         public Vector2 position => transform.position;
 
-        /// <summary>As ForceMode2D.Force: applied over the next step.</summary>
+        /// <summary>As ForceMode2D.Force on a mass of 1: applied over the next step.</summary>
         public void AddForce(Vector2 f) => force += f;
 
         public bool IsTouchingLayers(int layerMask)
@@ -80,7 +79,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         const float eps = 0.001f;
-        public static Vector2 gravity = new Vector2(0, -9.81f);
+        static readonly Vector2 gravity = new Vector2(0, -9.81f);
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
         internal static List<(BoxCollider2D a, BoxCollider2D b)> contacts = new List<(BoxCollider2D, BoxCollider2D)>();
 
@@ -176,7 +175,7 @@ namespace UnityEngine
             var now = new List<(BoxCollider2D a, BoxCollider2D b)>();
             foreach (var rb in bodies)
             {
-                rb.velocity += (gravity * rb.gravityScale + rb.force / rb.mass) * Time.deltaTime;
+                rb.velocity += (gravity * rb.gravityScale + rb.force) * Time.deltaTime;
                 rb.force = new Vector2();
                 var own = rb.GetComponent<BoxCollider2D>();
                 bool solid = own != null && own.enabled && !own.isTrigger;

@@ -238,7 +238,6 @@ namespace UnityEngine
     /// <summary>Silent: records what it plays.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float pitch = 1;
         public float volume = 1;
         public int plays;
