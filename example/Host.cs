@@ -27,7 +27,10 @@ public static class Host
                 SceneManager.Flush();
                 break;
             case "wait":
-                Frames((int)Math.Round(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture) / Engine.step));
+                for (int i = (int)Math.Round(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture) / Engine.step); i > 0; i--)
+                {
+                    Engine.Frame();
+                }
                 break;
             case "press":
                 Input.held.Add(arg);
@@ -77,14 +80,6 @@ public static class Host
                 break;
         }
         return true;
-    }
-
-    public static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            Engine.Frame();
-        }
     }
 
     /// <summary>The object's position and the public fields of each of its components.</summary>

@@ -20,8 +20,6 @@ namespace UnityEngine
         {
             Engine.destroyed.Add(obj);
         }
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
