@@ -64,8 +64,7 @@ public static class Scenes
 
     static GameObject Prefab(string name, Action<GameObject> parts)
     {
-        var g = Obj(name);
-        g.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
+        var g = Sprite(name, null).gameObject;
         g.AddComponent<Animator>();
         parts(g);
         return Engine.Prefab(g);
