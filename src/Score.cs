@@ -186,8 +186,7 @@ public class Score : MonoBehaviour
         PlayerPrefs.SetInt("Day", DateTime.Now.Day);
 
         // The counter is incremented before the tier is picked, so the zero branch below cannot
-        // run here. These thresholds also differ from Start's, where the 2 hour tier ends at 6
-        // rather than 8.
+        // run here.
         timernumber = timernumber + 1;
         PlayerPrefs.SetInt("timernumber", timernumber);
 
@@ -213,14 +212,14 @@ public class Score : MonoBehaviour
             seconds = 0;
             questmax = 500;
         }
-        else if (timernumber <= 8)
+        else if (timernumber <= 6)
         {
             hours = 2;
             minutes = 0;
             seconds = 0;
             questmax = 1000;
         }
-        else if (timernumber > 8)
+        else if (timernumber > 6)
         {
             hours = 6;
             minutes = 0;

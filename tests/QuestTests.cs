@@ -37,8 +37,8 @@ public class QuestTests
     [InlineData(0, 180, 50, 600, 100)]
     [InlineData(2, 600, 100, 3600, 500)]
     [InlineData(4, 3600, 500, 7200, 1000)]
-    [InlineData(7, 21600, 1000, 7200, 1000)]
-    [InlineData(8, 21600, 1000, 21600, 1000)]
+    [InlineData(6, 7200, 1000, 21600, 1000)]
+    [InlineData(7, 21600, 1000, 21600, 1000)]
     public void TheCooldownTierFollowsTheQuestsDone(int timernumber, int cooldown, int questmax, int nextCooldown, int nextQuestmax)
     {
         Game.Load("Menu", ("timernumber", timernumber));
