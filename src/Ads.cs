@@ -126,6 +126,9 @@ public class Ads : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		if(Adready==false && Supersonic.Agent.isRewardedVideoAvailable()){
+			Adready=true;
+		}
 		// The button is enabled only while an ad is ready, the run has failed or the menu is open,
 		// and fewer than 2 unlocks were watched.
 		if(AdButton.interactable==false && Adready==true && playerScript.fail==0 && adwtch<2 || AdButton.interactable==false && Adready==true && playerScript.menu==true && adwtch<2){

@@ -19,11 +19,14 @@ public Score score;
 	}
 
 	/// <summary>
-	/// Resets the tint in case the object was disabled mid-blink and left red.
+	/// Resets the tint in case the object was disabled mid-blink and left red, and after the first
+	/// enable restarts the check that the disable stopped.
 	/// </summary>
 	void OnEnable(){
 	if(sprt==null){
 	sprt=GetComponent<Image>();
+	}else{
+	StartCoroutine("ScoreCheck");
 	}
 	sprt.color=new Color(1,1,1);
 	}

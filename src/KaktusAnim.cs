@@ -22,7 +22,7 @@ public class KaktusAnim : MonoBehaviour {
         if (playerScript.fail == 0)
         {
             rb2d.isKinematic = false;
-            anim.SetFloat("Velocity", Mathf.Abs(rb2d.velocity.x + rb2d.velocity.y));
+            anim.SetFloat("Velocity", Mathf.Abs(rb2d.velocity.x) + Mathf.Abs(rb2d.velocity.y));
         }
     }
 }
